@@ -79,11 +79,9 @@ namespace QuickCompo
             // changed modifier takes effect at once.
             m_v2Position += m_v2MoveTo * m_SpeedComboMod;
             m_fAngle += m_fAngular;
-			// Reaching the target is tested on either axis alone, with the position truncated
-			// toward zero and compared for exact equality. A step bigger than one pixel can skip
-			// past the target value, so the ball keeps flying.
-			if((int)m_v2Position.X == m_v2Objective.X ||
-					(int)m_v2Position.Y == m_v2Objective.Y)
+			// The target is reached once the ball is within one step of it, so a step bigger
+			// than one pixel cannot skip past it.
+			if(Vector2.Distance(m_v2Position, m_v2Objective) <= (m_v2MoveTo * m_SpeedComboMod).Length())
 			{
 				Eliminar();
 				return 1;

@@ -254,7 +254,7 @@ namespace QuickCompo
             {
                 // m_bGotNewCard stays set until a spawn picks a known card. Until then, repeated
                 // calls keep returning the same value.
-                return m_FirstCardCounter + 1;//+1 porque el 0 significa vacio.
+                return m_FirstCardCounter;//Update ya lo ha avanzado: es la carta nueva +1, porque el 0 significa vacio.
             }
 
             else return -1;

@@ -124,15 +124,15 @@ namespace QuickCompo
 
 
         /// <summary>
-        /// Hit test against a fixed 40 by 40 box from each ball's top-left corner; every ball under
-        /// the point is sent away, not only the top one.
+        /// Hit test against a fixed 40 by 40 box centred on each ball, as Ball.Draw centres it; every
+        /// ball under the point is sent away, not only the top one.
         /// </summary>
         public void CheckBall(int x, int y)
         {
             for (int i = 0; i < m_Particles.Count; i++)
             {
-                if(x > m_Particles[i].m_v2Position.X  && x < m_Particles[i].m_v2Position.X + 40)
-                    if (y > m_Particles[i].m_v2Position.Y && y < m_Particles[i].m_v2Position.Y + 40)
+                if(x > m_Particles[i].m_v2Position.X - 20 && x < m_Particles[i].m_v2Position.X + 20)
+                    if (y > m_Particles[i].m_v2Position.Y - 20 && y < m_Particles[i].m_v2Position.Y + 20)
                         m_Particles[i].GoAway();
             }
         }
@@ -311,7 +311,8 @@ namespace QuickCompo
                     texture = m_BallTextures[m_iNumText];
                     break;
                 default:
-                    texture = m_BallTextures[1];
+                    m_iNumText = 1;
+                    texture = m_BallTextures[m_iNumText];
                     break;
 };
             // These are the properties that will be used to transform the (stock) Sprite class
