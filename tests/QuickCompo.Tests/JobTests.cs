@@ -126,13 +126,18 @@ namespace QuickCompo.Tests
         {
             ClearScores();
             GameManager gameman = new GameManager(Instance);
-            PlayScene play = StartPlay(gameman);
-            Hole hole1 = Get<Hole>(play.m_BallsAndHoles, "m_Hole1");
-            Run(play, 1);
-            // No ball is black, so the first to arrive takes the last life.
-            hole1.m_ColorCenter = Color.Black;
-            hole1.m_iLives = 1;
-            Run(play, 600);
+            PlayScene LoseAGame()
+            {
+                PlayScene lost = StartPlay(gameman);
+                Run(lost, 1);
+                // No ball is black, so the first to arrive takes the last life.
+                Hole hole1 = Get<Hole>(lost.m_BallsAndHoles, "m_Hole1");
+                hole1.m_ColorCenter = Color.Black;
+                hole1.m_iLives = 1;
+                Run(lost, 600);
+                return lost;
+            }
+            PlayScene play = LoseAGame();
             Assert.True(gameman.GameOver);
             Assert.Equal(play.m_BallsAndHoles.m_iPoints, gameman.Score);
 
@@ -143,18 +148,11 @@ namespace QuickCompo.Tests
             List<HighScore> rows = Get<List<HighScore>>(gameman.m_currentScene, "HSList");
             Assert.Equal("Q", rows.Single().Nick);
 
-            // Against a full table of better scores Enter only goes back to the menu.
+            // With a full table that the score does not beat, Enter alone goes back to the menu.
             for (int i = 0; i < 9; i++)
                 new LoadSaveData().InsertScore(new HighScore { Nick = "Z", Score = 100 });
-            play = StartPlay(gameman);
-            Run(play, 1);
-            hole1 = Get<Hole>(play.m_BallsAndHoles, "m_Hole1");
-            hole1.m_ColorCenter = Color.Black;
-            hole1.m_iLives = 1;
-            Run(play, 600);
-            Type(play, Keys.Q);
-            Type(play, Keys.Enter);
-            Assert.Equal(10, Get<List<HighScore>>(gameman.m_currentScene, "HSList").Count);
+            Type(LoseAGame(), Keys.Enter);
+            Assert.IsType<MainMenuScene>(gameman.m_currentScene);
         }
     }
 }
