@@ -41,6 +41,7 @@ namespace QuickCompo
 
         bool m_bMoreCardsSelected;
         int m_iMoreCardsCounter;
+        int m_iTimeMultipleBeforeMoreCards;
         bool m_bGotNewCard;
         Random m_Random;
 
@@ -87,13 +88,13 @@ namespace QuickCompo
 			//Mas cartas
 			if(m_bMoreCardsSelected)
 			{
-			    // Counts Update calls, not timeElapsed. Doubling the gap when the counter runs out
-			    // undoes the halving done in MoreCards.
+			    // Counts Update calls, not timeElapsed. Putting back the gap MoreCards kept when the
+			    // counter runs out undoes its halving.
 			    m_iMoreCardsCounter--;
 			    if (m_iMoreCardsCounter< 0)
 				{
 				    m_bMoreCardsSelected=false;
-				    m_TimeMultiple=m_TimeMultiple*2;
+				    m_TimeMultiple=m_iTimeMultipleBeforeMoreCards;
 				}
 			}
 
@@ -135,14 +136,14 @@ namespace QuickCompo
 			{
 				m_vCombos[i].Update();
 				if(m_vCombos[i].IsDone())
-					m_vCombos.RemoveAt(i);
+					m_vCombos.RemoveAt(i--);
 			}
 
             //hacemos update de las cartas obtenidas
 		    for (int i = 0; i < m_vObtainedCombos.Count; i++)
 		    {
 		        if (m_vObtainedCombos[i].IsDone())
-		            m_vObtainedCombos.RemoveAt(i);
+		            m_vObtainedCombos.RemoveAt(i--);
 		    }
 
             //hacemos update de su location
@@ -241,8 +242,11 @@ namespace QuickCompo
 		public void MoreCards()
 		{
 		    // Lasts 3600 Update calls. Integer halving drops the remainder: a gap of 5 becomes 2.
+		    // Another Mas Cartas while it lasts halves the same kept gap, so only the count restarts.
 		    m_iMoreCardsCounter = 60*60;
-		    m_TimeMultiple = m_TimeMultiple/2;
+		    if(!m_bMoreCardsSelected)
+		        m_iTimeMultipleBeforeMoreCards = m_TimeMultiple;
+		    m_TimeMultiple = m_iTimeMultipleBeforeMoreCards/2;
 		    m_bMoreCardsSelected = true;
 		}
 

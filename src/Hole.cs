@@ -249,10 +249,9 @@ namespace QuickCompo
                 // Sprites remove themselves from the system when they expire
                 if (m_Particles[i].m_iTTL <= 0 || m_Particles[i].m_v2Position.X > 800 || m_Particles[i].m_v2Position.X < 0 || m_Particles[i].m_v2Position.Y > 600 || m_Particles[i].m_v2Position.Y < 0)
                 {
-                    // Expired or off-screen balls leave the 800 by 600 area; the index is not
-                    // stepped back, so the ball after a removed one is skipped until the next
-                    // frame.
-                    m_Particles.RemoveAt(i);
+                    // Expired or off-screen balls leave the 800 by 600 area; the index is
+                    // stepped back, so the ball after a removed one is updated this frame too.
+                    m_Particles.RemoveAt(i--);
                     m_iTotal--;
                 }
             }

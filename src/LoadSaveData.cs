@@ -70,13 +70,18 @@ namespace QuickCompo
             FileStream stream = File.Open(filename, FileMode.OpenOrCreate, FileAccess.Read);
             XmlSerializer xmlser = new XmlSerializer(typeof(List<HighScore>));
             // An empty file gives null, the same as having no saved scores.
-            if(stream.Length!=0)
-                lista=(List<HighScore>)xmlser.Deserialize(stream);
-            else
-                lista=null;
-
-            stream.Close();
-            container.Dispose();
+            try
+            {
+                if(stream.Length!=0)
+                    lista=(List<HighScore>)xmlser.Deserialize(stream);
+                else
+                    lista=null;
+            }
+            finally
+            {
+                stream.Close();
+                container.Dispose();
+            }
 
             if (lista != null)
             {
@@ -99,7 +104,7 @@ namespace QuickCompo
             }
         }
 
-        public void GetPoints(HighScore hs, int points)
+        public void GetPoints(HighScore hs, out int points)
         {
             points = hs.Score;
         }

@@ -41,6 +41,9 @@ namespace QuickCompo.Tests
             Assert.Equal(new[] { 110, 100, 90, 80, 70, 60, 50, 50, 40, 30 }, rows.Select(hs => hs.Score));
             Assert.Equal("Tie", rows[7].Nick);
             Assert.Equal(30, loader.GetLowScore());
+            int best;
+            loader.GetPoints(rows[0], out best);
+            Assert.Equal(110, best);
         }
 
         [Fact]
@@ -127,7 +130,7 @@ namespace QuickCompo.Tests
         }
 
         [Fact]
-        public void ComboManager_NewCardsShowTheirOwnText()
+        public void ComboManager_NewCardsShowTheirOwnTextAndMoreCardsWearsOff()
         {
             List<Texture2D> cards = Enumerable.Range(0, 11)
                 .Select(i => Instance.Content.Load<Texture2D>("Sprite/Card" + i)).ToList();
@@ -141,6 +144,13 @@ namespace QuickCompo.Tests
             }
             Assert.Contains("Cambia Color", texts.First());
             Assert.Contains("Mas Cartas", texts.Last());
+
+            // A second Mas Cartas while the first lasts leaves the gap as it was once both end.
+            combos.MoreCards();
+            combos.MoreCards();
+            for (int i = 0; i <= 3600; i++)
+                combos.Update(200);
+            Assert.Equal(5, Get<int>(combos, "m_TimeMultiple"));
         }
     }
 }
