@@ -316,10 +316,10 @@ namespace QuickCompo
 };
             // These are the properties that will be used to transform the (stock) Sprite class
             Vector2 position = m_v2EmitterLocation;
-            float angle = 0.6f;
-            float angularVelocity = 0;
-            // Random size offset in the range -0.1 to 0.1.
-            float size = 0.1f * (float)(privateRand.NextDouble() * 2 - 1);
+            float velocity = 0.6f;
+            float angle = 0;
+            // Random spin in the range -0.1 to 0.1 radian per update.
+            float angularVelocity = 0.1f * (float)(privateRand.NextDouble() * 2 - 1);
             Color color = new Color(0,0, 0);
             // On levels 2 and 5 only the shape is judged, so every ball is white to match the
             // white centre.
@@ -344,11 +344,11 @@ namespace QuickCompo
                         color = Color.Pink;
                         break;
                 }
-            float speed = 1f;
+            float size = 1f;
             int TTL = 5;
            
             // Balls spiral towards the helix location, which is the hole's centre.
-            return new Ball(texture,position, angle, angularVelocity, size, color, speed, TTL, m_v2HelixLocation, m_BallTextures[4], m_BallTextures[5], m_iNumText);
+            return new Ball(texture,position, velocity, angle, angularVelocity, color, size, TTL, m_v2HelixLocation, m_BallTextures[4], m_BallTextures[5], m_iNumText);
         }
 
         /// <summary>
