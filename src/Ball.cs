@@ -33,21 +33,21 @@ namespace QuickCompo
         public float m_fSize { get { return this.size; } set { this.size = value; } }
         public int m_iTTL { get { return this.ttl; } set { this.ttl = value; } }
 
-        public Ball(Texture2D m_texture, Vector2 m_v2position, float velocity, float m_fangle,
-            float angularVelocity, Color m_color, float m_fsize, int m_itTL, Vector2 objective,
+        public Ball(Texture2D texture, Vector2 position, float velocity, float angle,
+            float angularVelocity, Color color, float size, int ttl, Vector2 objective,
             Texture2D lightT, Texture2D shadowT, int numText)
         {
 
 			m_iNumText = numText;
 
-            m_Texture = m_texture;
-            m_v2Position = m_v2position;
+            m_Texture = texture;
+            m_v2Position = position;
             m_velocity = velocity;
-            m_fAngle = m_fangle;
+            m_fAngle = angle;
             m_fAngular = angularVelocity;
-            m_Color = m_color;
-            m_fSize = m_fsize;
-            m_iTTL = m_itTL;
+            m_Color = color;
+            m_fSize = size;
+            m_iTTL = ttl;
             m_v2Objective = objective;
             // If the start point equals the target, this vector is zero, and Normalize leaves NaN
             // components in it.
