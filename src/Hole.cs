@@ -73,9 +73,9 @@ namespace QuickCompo
         private int m_iNumText;
         private int m_iNumTextCenter;
 
-        public Hole(ContentManager content, List<Texture2D> m_BallTextures,Vector2 holeLocation)
+        public Hole(ContentManager content, List<Texture2D> ballTextures,Vector2 holeLocation)
         {
-            this.m_BallTextures = m_BallTextures;
+            m_BallTextures = ballTextures;
             m_Particles = new List<Ball>();
             m_Random = new Random();
             m_iTotalParticles = 3;
