@@ -150,7 +150,6 @@ namespace QuickCompo
             // the same sequence as it.
             Random PrivateRand = new Random();
             m_iBallCreationCounter--;
-            int i;
             // Waves are only spawned once the timer has run out and at least one ball is missing;
             // the loop then refills every missing slot.
             if (m_iBallCreationCounter <= 0 && m_iTotal < m_iTotalParticles)
@@ -181,7 +180,7 @@ namespace QuickCompo
                 }
                 m_iBallCreationCounter = m_iBallCreationCounterMax;
             }
-            for (i = 0; i < m_Particles.Count; i++)
+            for (int i = 0; i < m_Particles.Count; i++)
             {
                 // A result of 1 means the ball reached the centre; it is then judged by the
                 // level's rule: colour on levels 1 and 4, texture on 2 and 5, both on 3, 6 and 7.
@@ -313,7 +312,7 @@ namespace QuickCompo
                     m_iNumText = 1;
                     texture = m_BallTextures[m_iNumText];
                     break;
-};
+            }
             // These are the properties that will be used to transform the (stock) Sprite class
             Vector2 position = m_v2EmitterLocation;
             float velocity = 0.6f;
