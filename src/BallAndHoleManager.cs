@@ -23,7 +23,7 @@ namespace QuickCompo
         public Vector2 m_vBallBorn;
         public bool GameOver;   //hacerlo public para saber si el juego ha terminado
         public bool m_bAffectBothHoles;
-        private SpriteFont exFont;
+        private SpriteFont font;
         /// <summary>
         /// Nothing in this class ever clears this flag. Once a level above 3 is seen, the second
         /// hole stays active even if a lower level is passed later.
@@ -32,12 +32,12 @@ namespace QuickCompo
         public int m_iCounter = 0;
         public int m_iCounter2 = 0;
 
-        private int n;
+        private int points;
 
         public int m_iPoints
         {
-            get { return n; }
-            set { n = value; }
+            get { return points; }
+            set { points = value; }
         }
         public BallAndHoleManager(ContentManager content)
         {
@@ -60,7 +60,7 @@ namespace QuickCompo
             m_Hole1 = new Hole(content,vTextureList, Position1);
             m_Hole2 = new Hole(content,vTextureList,Position2);
 
-            exFont = content.Load<SpriteFont>("SpriteFont1");
+            font = content.Load<SpriteFont>("SpriteFont1");
 
             m_iPoints = 0;
             GameOver = false;
@@ -130,7 +130,7 @@ namespace QuickCompo
             if(bDosAgujeros)
                 m_Hole2.Draw(spriteBatch);
             // Shows hole 1's recentre countdown in the top-left corner.
-            spriteBatch.DrawString(exFont, "" + m_iCounter, new Vector2(10, 10), Color.White);
+            spriteBatch.DrawString(font, "" + m_iCounter, new Vector2(10, 10), Color.White);
             
         }
 
