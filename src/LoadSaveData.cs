@@ -115,7 +115,7 @@ namespace QuickCompo
 		/// </summary>
 		public int GetLowScore()
 		{
-			List<HighScore> lista=new List<HighScore>();
+			List<HighScore> lista;
 			LoadHighScores(out lista);
 
 			if (lista == null)
@@ -132,7 +132,7 @@ namespace QuickCompo
         //Ordenar lista al meter nueva puntuacion
         public void InsertScore(HighScore newscore)
         {
-            List<HighScore> lista=new List<HighScore>();
+            List<HighScore> lista;
             List<HighScore> lista2 = new List<HighScore>();
             LoadHighScores(out lista);
 
@@ -158,10 +158,7 @@ namespace QuickCompo
                     else
                     {
                         if (lista2.Count < 10)
-                        {
-                            if (lista2.Count < 10)
-                                lista2.Add(h);
-                        }
+                            lista2.Add(h);
                     }
                 }
 
