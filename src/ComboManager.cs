@@ -268,54 +268,54 @@ namespace QuickCompo
         /// <summary>
         /// Player-facing text for card numbers 1 to 11. Any other number gives "Error".
         /// </summary>
-        public string GetLevelText(int level)
+        public string GetComboText(int combo)
         {
-            string levelText;
+            string comboText;
 
-            switch (level)
+            switch (combo)
             { 
                 
                 case 1:
-                     levelText= "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - Cambia Color\r\n                             Uso:\r\n                              - Selecciona el combo y haz click sobre la espiral para que \r\n                                cambie el color de todas las bolas al de la espiral\r\n                            ";
+                     comboText= "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - Cambia Color\r\n                             Uso:\r\n                              - Selecciona el combo y haz click sobre la espiral para que \r\n                                cambie el color de todas las bolas al de la espiral\r\n                            ";
                      break;
                  case 2:
-                     levelText = "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - Cambia Forma\r\n                             Uso:\r\n                              - Selecciona el combo y haz click sobre la espiral para que \r\n                                cambie la forma de todas las bolas a la de la espiral\r\n                            ";
+                     comboText = "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - Cambia Forma\r\n                             Uso:\r\n                              - Selecciona el combo y haz click sobre la espiral para que \r\n                                cambie la forma de todas las bolas a la de la espiral\r\n                            ";
                      break;
                 case 3:
-                         levelText = "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - X10 Puntos\r\n                             Uso:\r\n                              - Selecciona el combo y haz click sobre la espiral para que \r\n                                todas las bolas en esa espiral den x10 veces mas puntos\r\n                            ";
+                         comboText = "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - X10 Puntos\r\n                             Uso:\r\n                              - Selecciona el combo y haz click sobre la espiral para que \r\n                                todas las bolas en esa espiral den x10 veces mas puntos\r\n                            ";
                          break;
                 case 4:
-                         levelText = "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - Vida Extra\r\n                             Uso:\r\n                              - Selecciona el combo y haz click sobre la espiral para que \r\n                                recupere un aspa\r\n                            ";
+                         comboText = "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - Vida Extra\r\n                             Uso:\r\n                              - Selecciona el combo y haz click sobre la espiral para que \r\n                                recupere un aspa\r\n                            ";
                          break;
                 case 5:
-                         levelText = "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - Pausar Bolas\r\n                             Uso:\r\n                              - Selecciona el combo y haz click sobre la espiral para que \r\n                                todas las bolas se detengan unos instantes\r\n                            ";
+                         comboText = "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - Pausar Bolas\r\n                             Uso:\r\n                              - Selecciona el combo y haz click sobre la espiral para que \r\n                                todas las bolas se detengan unos instantes\r\n                            ";
                          break;
                 case 6:
-                         levelText = "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - Ralentizar Bolas\r\n                             Uso:\r\n                              - Selecciona el combo y haz click sobre la espiral para que \r\n                                todas sus bolas se ralentizen durante unos segundos\r\n                            ";
+                         comboText = "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - Ralentizar Bolas\r\n                             Uso:\r\n                              - Selecciona el combo y haz click sobre la espiral para que \r\n                                todas sus bolas se ralentizen durante unos segundos\r\n                            ";
                          break;
                          
                 case 7:
-                         levelText = "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - Caos\r\n                             Uso:\r\n                              - Selecciona el combo y haz click sobre la espiral para que \r\n                                esta genere un monton de bolas\r\n                            ";
+                         comboText = "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - Caos\r\n                             Uso:\r\n                              - Selecciona el combo y haz click sobre la espiral para que \r\n                                esta genere un monton de bolas\r\n                            ";
                          break;
                 case 8:
-                    levelText = "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - Multiple\r\n                             Uso:\r\n                              - Selecciona el combo y haz click sobre la espiral para que \r\n                                la siguiente carta afecte a todas las espirales\r\n                            ";
+                    comboText = "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - Multiple\r\n                             Uso:\r\n                              - Selecciona el combo y haz click sobre la espiral para que \r\n                                la siguiente carta afecte a todas las espirales\r\n                            ";
                     break;
                 case 9:
-                    levelText = "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - Succion\r\n                             Uso:\r\n                              - Selecciona el combo y haz click sobre la espiral para que \r\n                                la espiral absorba todas las bolas\r\n                            ";
+                    comboText = "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - Succion\r\n                             Uso:\r\n                              - Selecciona el combo y haz click sobre la espiral para que \r\n                                la espiral absorba todas las bolas\r\n                            ";
                     break;
                 case 10:
-                    levelText = "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - Combo HITS!\r\n                             Uso:\r\n                              - Selecciona el combo y haz click sobre la espiral para que \r\n                                aumente el multiplicador de puntos si mantienes un ritmo de 1 bola\r\n                                por cada medio segundo al menos.\r\n                            ";
+                    comboText = "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - Combo HITS!\r\n                             Uso:\r\n                              - Selecciona el combo y haz click sobre la espiral para que \r\n                                aumente el multiplicador de puntos si mantienes un ritmo de 1 bola\r\n                                por cada medio segundo al menos.\r\n                            ";
                     break;
                 case 11:
-                    levelText = "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - Mas Cartas\r\n                             Uso:\r\n                              - Selecciona el combo y haz click en cualquier lugar para que\r\n                                se doble la velocidad con la que aparecen cartas.\r\n                                \r\n                            ";
+                    comboText = "          COMBO NUEVA!! _____  \r\n                             Combo:\r\n                              - Mas Cartas\r\n                             Uso:\r\n                              - Selecciona el combo y haz click en cualquier lugar para que\r\n                                se doble la velocidad con la que aparecen cartas.\r\n                                \r\n                            ";
                     break;
                 default:
-                    levelText = "Error";
+                    comboText = "Error";
                     break;
              
             }
 
-            return levelText;
+            return comboText;
         }
 
     }

@@ -92,7 +92,7 @@ namespace QuickCompo
 
         /// <summary>
         /// Plays the selected card at the point, or with none selected sends balls away and
-        /// collects or selects a card. Card types follow ComboManager.GetLevelText, less one.
+        /// collects or selects a card. Card types follow ComboManager.GetComboText, less one.
         /// </summary>
         private void LeftClick(int x, int y)
         {
@@ -147,7 +147,7 @@ namespace QuickCompo
 
             int newCombo = m_Combos.CheckNewCombo();
             if (newCombo != -1)
-                spriteBatch.DrawString(theGame.m_Font, m_Combos.GetLevelText(newCombo), new Vector2(0, 400), Color.White);
+                spriteBatch.DrawString(theGame.m_Font, m_Combos.GetComboText(newCombo), new Vector2(0, 400), Color.White);
 
             if (m_theGameMan.GameOver)
             {

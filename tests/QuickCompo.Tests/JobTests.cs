@@ -96,7 +96,7 @@ namespace QuickCompo.Tests
             hole1.m_iLives = 1000;
             // At 12 s the first card type comes in, with its text.
             Run(play, 720);
-            Assert.Contains("Cambia Color", play.m_Combos.GetLevelText(play.m_Combos.CheckNewCombo()));
+            Assert.Contains("Cambia Color", play.m_Combos.GetComboText(play.m_Combos.CheckNewCombo()));
 
             List<Combo> obtained = Get<List<Combo>>(play.m_Combos, "m_vObtainedCombos");
             Vector2 card = Get<Vector2>(Get<List<Combo>>(play.m_Combos, "m_vCombos").Last(), "m_Location");

@@ -140,7 +140,7 @@ namespace QuickCompo.Tests
             {
                 combos.Update(second);
                 if (combos.CheckNewCombo() != -1)
-                    texts.Add(combos.GetLevelText(combos.CheckNewCombo()));
+                    texts.Add(combos.GetComboText(combos.CheckNewCombo()));
             }
             Assert.Contains("Cambia Color", texts.First());
             Assert.Contains("Mas Cartas", texts.Last());
